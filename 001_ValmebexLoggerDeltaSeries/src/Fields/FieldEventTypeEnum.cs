@@ -1,0 +1,26 @@
+using DalleRex.CommonData;
+
+namespace Valmebex.Logger.DeltaSeries.Fields
+{
+    /// <summary>
+    /// Exposes the byte as an event data block type.
+    /// </summary>
+    public class FieldEventTypeEnum : FieldUInt8
+    {
+        public EventDataBlockTypes Value
+        {
+            get { return (EventDataBlockTypes)(byte)base.Value; }
+            set { base.Value = (byte)value; }
+        }
+
+        /// <summary>
+        /// The setter ignores its incoming value and writes the current original value back into
+        /// Value.
+        /// </summary>
+        public new EventDataBlockTypes OriginalValue
+        {
+            get { return (EventDataBlockTypes)(byte)base.OriginalValue; }
+            set { base.Value = (byte)OriginalValue; }
+        }
+    }
+}
