@@ -1,5 +1,5 @@
 using System;
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries {
     /// <summary> Represents an event recorded as part of the control output. /// </summary> 

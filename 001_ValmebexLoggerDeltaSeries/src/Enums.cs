@@ -261,6 +261,47 @@ namespace Valmebex.Logger.DeltaSeries
         VersionInformation VersionInformation { get; }
    }
 
+    /// <summary>
+    /// Logging and messaging intervals. The values are the protocol codes written as numbers;
+    /// InactiveChannel is the code a data header gives for a channel that does not log.
+    /// </summary>
+    public enum TimeInterval
+    {
+        OFF = 0,
+        FIVE_MS,
+        TEN_MS,
+        TWENTY_MS,
+        FIFTY_MS,
+        ONE_HUNDRED_MS,
+        TWO_HUNDRED_MS,
+        FIVE_HUNDRED_MS,
+        ONE_SEC,
+        TWO_SEC,
+        THREE_SEC,
+        FIVE_SEC,
+        TEN_SEC,
+        FIFTEEN_SEC,
+        TWENTY_SEC,
+        THIRTY_SEC,
+        ONE_MIN,
+        TWO_MIN,
+        THREE_MIN,
+        FIVE_MIN,
+        TEN_MIN,
+        FIFTEEN_MIN,
+        TWENTY_MIN,
+        THIRTY_MIN,
+        ONE_HOUR,
+        TWO_HOUR,
+        THREE_HOUR,
+        FOUR_HOUR,
+        SIX_HOUR,
+        EIGHT_HOUR,
+        TWELVE_HOUR,
+        TWENTYFOUR_HOUR,
+        InactiveChannel = 255
+    }
+
     public enum CommissioningModeState
     { 
         OFF,

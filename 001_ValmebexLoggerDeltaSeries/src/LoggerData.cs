@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries {
     /// <summary> Represents the value of an analogue channel. /// </summary> 

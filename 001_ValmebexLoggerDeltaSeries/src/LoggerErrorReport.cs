@@ -42,15 +42,15 @@ namespace Valmebex.Logger.DeltaSeries {
             // sent command. An empty SentCommandString is shown as the resource's unknown-command
             // text.
             if (CommandPrefix.Length > 0)
-                return String.Format(Properties.Resources.String_ErrorDesc_ErrorFromLogger, ((int)ErrorCommand.ErrorType.Value) + " (" + ErrorCommand.ErrorType.Value + ")", CommandPrefix, ErrorCommand.CharacterNumber, SentCommandString.Length == 0 ? Properties.Resources.String_ErrorDesc_SentCommandUnknown : SentCommandString);
+                return String.Format(Resources.String_ErrorDesc_ErrorFromLogger, ((int)ErrorCommand.ErrorType.Value) + " (" + ErrorCommand.ErrorType.Value + ")", CommandPrefix, ErrorCommand.CharacterNumber, SentCommandString.Length == 0 ? Resources.String_ErrorDesc_SentCommandUnknown : SentCommandString);
             else
-                return String.Format(Properties.Resources.String_ErrorDesc_UnsolicitedErrorFromLogger, (int)ErrorCommand.ErrorType.Value, ErrorCommand.CharacterNumber);
+                return String.Format(Resources.String_ErrorDesc_UnsolicitedErrorFromLogger, (int)ErrorCommand.ErrorType.Value, ErrorCommand.CharacterNumber);
         }
 
         /// <summary> Returns the name of the error type. /// </summary> /// <returns> The name of the error type. /// </returns> 
         protected override string GetCategoryName() {
             // Solicited and unsolicited errors share this one category.
-            return Properties.Resources.String_ErrorType_ErrorFromLogger;
+            return Resources.String_ErrorType_ErrorFromLogger;
         }
 
 

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries
 {
     public static class TimeIntervalClass
     {
         /// <summary>
-        /// Any TimeInterval member without a case here throws NotImplementedException. So does
-        /// GetIntervalRange, which converts every member.
+        /// Any TimeInterval member without a case here, such as InactiveChannel, throws
+        /// NotImplementedException. GetIntervalRange converts every other member.
         /// </summary>
         public static TimeSpan ToTimeSpan(this TimeInterval a_Value)
         {
@@ -184,6 +184,9 @@ namespace Valmebex.Logger.DeltaSeries
             // than duration.
             foreach (TimeInterval value in Enum.GetValues(typeof(TimeInterval)))
             {
+                // An inactive channel has no length.
+                if (value == TimeInterval.InactiveChannel)
+                    continue;
                 if ((value.ToTimeSpan() >= start) && (value.ToTimeSpan() <= end))
                 {
                     retList.Add(value);

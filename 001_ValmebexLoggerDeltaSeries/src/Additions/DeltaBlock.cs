@@ -322,7 +322,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         }
 
         /// <summary>
-        /// Gives six hex characters, most significant byte first, of the 21-bit value.
+        /// Gives six hex characters of the 21-bit value, least significant byte first.
         /// </summary>
         public static String EncodeToFloat21Hex(float value)
         {
@@ -330,7 +330,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 
             // Convert to hex characters
             List<byte> arBytes = new List<byte>(BitConverter.GetBytes(tempValue));
-            // Drops the always-zero top byte, then reverses so the hex text reads high byte first.
+            // Drops the always-zero top byte, then reverses, so the hex text reads low byte first.
             arBytes.RemoveAt(3);
             arBytes.Reverse();
             arBytes.Insert(3, 0);
@@ -344,11 +344,16 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         {
             UInt32 tempValue = EncodeToFloat21(value);
 
-            // Convert to ASCII characters
-            byte[] arBytes = BitConverter.GetBytes(tempValue);
+            // Three characters of 7 bits, low bits first, as DecodeValue reads them back.
+            StringBuilder chars = new StringBuilder();
+            for (int i = 0; i < 3; i++, tempValue >>= 7)
+            {
+                UInt32 bits = tempValue & 0x7f;
+                chars.Append((char)(bits < 64 ? bits + 48 : bits + 112));
+            }
 
             // Negative sign is handled by EncodeFloat21
-            return Encoding.ASCII.GetString(arBytes);
+            return chars.ToString();
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
     /// </summary>
     public static class EscapeSequence
     {
+        public const string EscapeSequenceLabel = "$";
         public const string Comma = "$,";
         public const string CarriageReturnLineFeed = "$>";
         public const string Dollar = "$$";

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Valmebex.Logger.DeltaSeries.Fields;
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
 {

@@ -1,6 +1,6 @@
 using Valmebex.Logger.DeltaSeries.Fields;
 using System.ComponentModel;
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
 {

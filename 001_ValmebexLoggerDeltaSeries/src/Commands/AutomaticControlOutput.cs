@@ -1,6 +1,6 @@
 using System;
 using Valmebex.Logger.DeltaSeries.Fields;
-using PrimeWorks.CommonData;
+using DalleRex.CommonData;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
 {

@@ -1,7 +1,6 @@
 using System;
 using DalleRex.CommonData;
 using Valmebex.Logger.DeltaSeries.Fields;
-using Valmebex.Logger.DeltaSeries.Descriptors;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
 {

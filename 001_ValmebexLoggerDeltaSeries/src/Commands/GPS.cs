@@ -1,6 +1,5 @@
 using System;
 using Valmebex.Logger.DeltaSeries.Fields;
-using Valmebex.Logger.DeltaSeries.Descriptors;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
 {

@@ -1,7 +1,7 @@
 namespace Valmebex.Logger.DeltaSeries.ErrorReporting
 {
     /// <summary>
-    /// The report text is exactly Reason. Category handling is left to the base.
+    /// The report text is exactly Reason.
     /// </summary>
     public class InvalidFieldErrorReport : EventReport
     {
@@ -13,6 +13,11 @@ namespace Valmebex.Logger.DeltaSeries.ErrorReporting
         protected override string GenerateReportString()
         {
             return Reason;
+        }
+
+        protected override string GetCategoryName()
+        {
+            return Resources.String_ErrorType_ValueInvalid;
         }
     }
 }

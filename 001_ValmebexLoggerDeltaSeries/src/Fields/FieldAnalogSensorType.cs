@@ -1,4 +1,3 @@
-using Valmebex.Logger.Common;
 
 namespace Valmebex.Logger.DeltaSeries.Fields
 {
