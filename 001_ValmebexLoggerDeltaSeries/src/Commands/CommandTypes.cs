@@ -8,7 +8,9 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         Normal,
         Query,
         ChangesOnly,
-        ForceAll
+        ForceAll,
+        /// <summary> Reads the logger's current values, as Query does. </summary>
+        Command
     }
 
     /// <summary>
