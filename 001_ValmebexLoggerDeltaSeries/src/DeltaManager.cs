@@ -72,7 +72,7 @@ namespace Valmebex.Logger.DeltaSeries
         public void Start()
         {
             if (m_WatchUsbLoggers && m_WatchTimer == null)
-                m_WatchTimer = new Timer(WatchUsb, null, TimeSpan.Zero, WATCH_INTERVAL);
+                m_WatchTimer = new Timer(WatchUsb, null, WATCH_INTERVAL, WATCH_INTERVAL);
         }
 
         public void Stop()

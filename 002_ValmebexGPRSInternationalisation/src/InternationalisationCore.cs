@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Valmebex.Logger.DeltaSeries;
-using Valmebex.Logger.DeltaSeries.Commands.Fields;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using DalleRex.CommonLib;
-using Valmebex.Logger.DeltaSeries.Commands.Deltasec;
 using Valmebex.GPRSInternationalisation.Properties;
 using Valmebex.Logger.DeltaSeries.Commands;
 using DalleRex.CommonData;
 using Valmebex.Communications.USB;
-using Valmebex.Logger.DeltaSeries.Exceptions;
 
 namespace Valmebex.GPRSInternationalisation
 {

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
-using PrimeWorks.CommonLib;
+using DalleRex.CommonLib;
 
 namespace Valmebex.GPRSInternationalisation
 {

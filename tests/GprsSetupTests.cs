@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using Valmebex.GPRSInternationalisation;
+using Valmebex.Logger.DeltaSeries;
+using Valmebex.Logger.DeltaSeries.Commands;
+using Xunit;
+
+namespace Valmebex.Tests
+{
+    public class GprsSetupTests
+    {
+        static readonly ResourceManager Texts = new ResourceManager("Valmebex.GPRSInternationalisation.Properties.Resources", typeof(InternationalisationCore).Assembly);
+
+        /// <summary> A core watching the given loggers, listed only once its handlers can hear them. </summary>
+        static InternationalisationCore StartCore(Action<InternationalisationCore> subscribe, params string[] loggers)
+        {
+            string list = UsbLoggerTests.ListLoggers();
+            var core = new InternationalisationCore();
+            subscribe(core);
+            System.IO.File.WriteAllLines(list, loggers);
+            Assert.True(SpinWait.SpinUntil(() => core.DeltaManager.AttachedLoggers.Count() == loggers.Length
+                && core.DeltaManager.AttachedLoggers.All(l => l.Config.HostBlock.PhoneNumber.Value != null), 10000));
+            return core;
+        }
+
+        static string Send(InternationalisationCore core)
+        {
+            string results = null;
+            var closed = new ManualResetEvent(false);
+            core.ProgressBarClose += (sender, args) => { results = args.ErrorMessage; closed.Set(); };
+            core.SendingSettings();
+            Assert.True(closed.WaitOne(90000));
+            return results;
+        }
+
+        [Fact]
+        public void SettingsSentToTwoModemLoggersEndInEachOnesSuccess()
+        {
+            InternationalisationCore core = StartCore(c => { }, "310001, XiLog+ 2, 3.6, 07700900011, yes", "310002, XiLog+ 1F, 3.4, 07700900012, yes");
+            try
+            {
+                core.Settings.Gateway = "apn.test";
+                core.Settings.User = "user1";
+                core.Settings.Password = "pass1";
+                core.Settings.ChangeFtpDetails = true;
+                core.Settings.ChangeFrequency = true;
+                core.Settings.Band = new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band850_1900);
+                Assert.True(core.CheckValues());
+
+                string results = Send(core);
+                string success = Texts.GetString("srProgrammedSuccessfully");
+                Assert.Contains("XiLog+ 2 310001 " + success, results);
+                Assert.Contains("XiLog+ 1F 310002 " + success, results);
+                foreach (DeltaLogger logger in core.EnabledAttachedLoggers)
+                {
+                    var gateway = new PostReg("#", "d");
+                    var modem = new ModemConfig("#", "d", false);
+                    Assert.True(logger.SendCommand(gateway, CommandFormat.Query) && logger.SendCommand(modem, CommandFormat.Query));
+                    Assert.Equal("apn.test", gateway.Gateway.Value);
+                    Assert.Equal(3, modem.Band.Value);
+                    Assert.Equal("user1", modem.UserId.Value);
+                }
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
+        public void ModemThatDoesNotRegisterEndsInTheRegistrationFailure()
+        {
+            InternationalisationCore core = StartCore(c => { }, "310003, XiLog+ 2, 3.6, 07700900013, no");
+            try
+            {
+                core.Settings.Gateway = "apn.test";
+                core.Settings.ChangeFrequency = true;
+                core.Settings.Band = new FrequencyBand();
+                string results = Send(core);
+                Assert.Contains("XiLog+ 2 310003 " + Texts.GetString("srUnableToRegisterFrequency"), results);
+                Assert.DoesNotContain(Texts.GetString("srProgrammedSuccessfully"), results);
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
+        public void LoggerWithoutModemIsReportedBySerialNumberAndLeftOut()
+        {
+            string shown = null;
+            InternationalisationCore core = StartCore(c => c.ShowMessage += (sender, args) => shown = args.ErrorMessage,
+                "310004, PrimeLog+ 2, 3.6, 07700900014, no", "310005, XiLog+ 2, 3.6, 07700900015, yes");
+            try
+            {
+                Assert.Equal(string.Format(Texts.GetString("srNoModem"), "310004"), shown);
+                Assert.Equal("310005", core.EnabledAttachedLoggers.Single().Config.SerialNumber);
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
+        public void CheckValuesRefusesChangedFtpDetailsWithNoUserPasswordOrGateway()
+        {
+            InternationalisationCore core = StartCore(c => { });
+            try
+            {
+                core.Settings.ChangeFtpDetails = true;
+                Assert.False(core.CheckValues());
+                core.Settings.Gateway = "apn.test";
+                Assert.True(core.CheckValues());
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
+        public void SettingsFileSavedAndLoadedBackKeepsItsValues()
+        {
+            InternationalisationCore core = StartCore(c => { });
+            string path = Path.GetTempFileName();
+            try
+            {
+                core.Settings.Gateway = "apn.saved";
+                core.Settings.User = "saved-user";
+                core.Settings.IsRoamingSim = true;
+                core.Settings.SetPhoneAsCredentials = true;
+                core.Settings.Band = new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band900_1900);
+                core.SaveSettings(path);
+
+                core.Settings = new GPRSSettings();
+                core.LoadSettings(path);
+                Assert.Equal("apn.saved", core.Settings.Gateway);
+                Assert.Equal("saved-user", core.Settings.User);
+                Assert.True(core.Settings.IsRoamingSim && core.Settings.SetPhoneAsCredentials);
+                Assert.Equal(new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band900_1900), core.Settings.Band);
+            }
+            finally
+            {
+                core.Stop();
+            }
+        }
+
+        [Fact]
+        public void MainFormOpensAndListsTheAttachedLoggers()
+        {
+            UsbLoggerTests.ListLoggers("310006, XiLog+ 2, 3.6, 07700900016, yes", "310007, XiLog+ 1F, 3.4, 07700900017, yes");
+            // The program runs in a domain of its own, where it is the entry assembly as when started.
+            AppDomain domain = AppDomain.CreateDomain("GPRS Setup Utility", null, AppDomain.CurrentDomain.SetupInformation);
+            var program = new Thread(() => domain.ExecuteAssembly(typeof(MainForm).Assembly.Location)) { IsBackground = true };
+            program.SetApartmentState(ApartmentState.STA);
+            program.Start();
+            try
+            {
+                string[] rows = null;
+                for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; Thread.Sleep(200))
+                {
+                    domain.DoCallBack(ReadLoggerList);
+                    rows = (string[])domain.GetData("rows");
+                    if (rows != null && rows.Length == 2 && rows.All(r => !r.EndsWith(",")))
+                        break;
+                }
+                Assert.Equal(new[] { "310006,07700900016", "310007,07700900017" }, rows.OrderBy(r => r));
+            }
+            finally
+            {
+                domain.DoCallBack(CloseMainForm);
+                program.Join(10000);
+            }
+        }
+
+        static void ReadLoggerList()
+        {
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault();
+            if (form != null && form.IsHandleCreated)
+                form.Invoke((Action)(() => AppDomain.CurrentDomain.SetData("rows",
+                    ((DataGridView)form.Controls.Find("loggerGrid", true).Single()).Rows.Cast<DataGridViewRow>()
+                        .Select(r => r.Cells[0].Value + "," + r.Cells[2].Value).ToArray())));
+        }
+
+        static void CloseMainForm()
+        {
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault();
+            if (form != null)
+                form.Invoke((Action)form.Close);
+        }
+    }
+}
