@@ -123,10 +123,11 @@ namespace Valmebex.Logger.DeltaSeries {
         /// <param name="argument">The argument to pass to the start delegate on the ProcessWorkers thread.</param>
         /// <param name="startDelegate">The logic to execute on the ProcessWorkers thread.</param>
         public bool StartProcess(object key, string name, string comments, object argument, ProcessStartDelegate startDelegate, ProcessStartDelegate completionCallback) {
-            // IsProcessing turns true only when the queued work begins on a pool thread, not in
-            // this method.
+            // IsProcessing turns true here, before the work is queued, so a second start waits
+            // for this process to end.
             if (IsProcessing)
                 return false;
+            IsProcessing = true;
             Name = name;
             Comments = comments;
 
@@ -216,8 +217,6 @@ namespace Valmebex.Logger.DeltaSeries {
 
             // ProcessKey is read when the work begins, so this output carries the key of this run.
             ProcessWorkerOutputArgs output = new ProcessWorkerOutputArgs(ProcessKey);
-
-            IsProcessing = true;
 
             if (ProcessStarted != null) {
                 ProcessStarted(this, argument);

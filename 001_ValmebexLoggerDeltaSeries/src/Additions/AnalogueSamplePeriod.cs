@@ -38,6 +38,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
                 {TimeInterval.THREE_HOUR   ,TimeInterval.FIVE_MIN },
                 {TimeInterval.FOUR_HOUR    ,TimeInterval.FIVE_MIN },
                 {TimeInterval.SIX_HOUR     ,TimeInterval.FIFTEEN_MIN },
+                {TimeInterval.EIGHT_HOUR   ,TimeInterval.FIFTEEN_MIN },
                 {TimeInterval.TWELVE_HOUR  ,TimeInterval.FIFTEEN_MIN },
                 {TimeInterval.TWENTYFOUR_HOUR,TimeInterval.FIFTEEN_MIN },
                 };

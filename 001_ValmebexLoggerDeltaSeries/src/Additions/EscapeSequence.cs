@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace Valmebex.Logger.DeltaSeries.Additions
 { 
@@ -15,8 +16,8 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         public const string CommaReplacement = "$*";
 
         /// <summary>
-        /// "$$" is listed first so removing escapes unpacks doubled dollars before the other pairs
-        /// are matched.
+        /// "$$" is listed first so adding escapes doubles the dollars before the other pairs add
+        /// theirs.
         /// </summary>
         private static List<EscapeSequenceItem> LoggerEscapeSequences = new List<EscapeSequenceItem>() 
         { 
@@ -26,14 +27,16 @@ namespace Valmebex.Logger.DeltaSeries.Additions
             new EscapeSequenceItem(StringTerminator, "\0")     //null
         };
 
+        /// <summary>
+        /// Decodes in one pass, so the text that one pair gives is never read as part of another.
+        /// </summary>
         public static string RemoveEscapedCharacters(string a_strValue)
         {
-            string strReplaced = a_strValue;
-            foreach (EscapeSequenceItem item in LoggerEscapeSequences)
-            {                
-                strReplaced = strReplaced.Replace(item.Escaped, item.Viewable);
-            }
-            return strReplaced;
+            return Regex.Replace(a_strValue, @"\$.", match =>
+            {
+                EscapeSequenceItem item = LoggerEscapeSequences.Find(sequence => sequence.Escaped == match.Value);
+                return item != null ? item.Viewable : match.Value;
+            });
         }
 
         /// <summary>

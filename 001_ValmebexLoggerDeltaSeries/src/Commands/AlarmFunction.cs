@@ -146,11 +146,11 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 
                 return deadband;
             }
-            // Percentage input is divided by 100 before storing, and the field not in use is
-            // zeroed so only one width is ever sent.
+            // The input is clamped to the limits, then percentage input is divided by 100 before
+            // storing, and the field not in use is zeroed so only one width is ever sent.
             set
             {
-                float deadband = value;
+                float deadband = CoerceDeadBandValue(value);
 
                 if (ProfileWidthFlag.Value.Value)
                     deadband /= 100f;
@@ -159,11 +159,11 @@ namespace Valmebex.Logger.DeltaSeries.Commands
                 {
                     case ProfileFlagType.Profile:
                     case ProfileFlagType.Envelope:
-                        ProfileAlarmWidth.Value = CoerceDeadBandValue(deadband);
+                        ProfileAlarmWidth.Value = deadband;
                         Deadband.Value = 0f;
                         break;
                     default:
-                        Deadband.Value = CoerceDeadBandValue(deadband);
+                        Deadband.Value = deadband;
                         ProfileAlarmWidth.Value = 0f;
                         break;
                 }

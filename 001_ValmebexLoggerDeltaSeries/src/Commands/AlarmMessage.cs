@@ -17,10 +17,11 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         public AlarmMessage(string alarmClear)
             : base(alarmClear, "#", "d")
         {
-            // New is tried before Old and Other; Other has the fewest fields, so it comes last.
+            // Old is tried before New, which would accept an Old reply and drop its last fields;
+            // Other has the fewest fields, so it comes last.
             m_alarmMessages = new List<DeltaCommand>();
-            m_alarmMessages.Add(new AlarmMessageNew(alarmClear));
             m_alarmMessages.Add(new AlarmMessageOld(alarmClear));
+            m_alarmMessages.Add(new AlarmMessageNew(alarmClear));
             m_alarmMessages.Add(new AlarmMessageOther(alarmClear));
 
             // Stays null until a reply parses; both properties fall back to defaults while null.

@@ -76,7 +76,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         {
             if (ProfileValueChanged != null)
             {
-                ProfileValueChanged(this, new ProfileValueChangedEventArgs(Fields.IndexOf(sender as FieldNullableFloat), Convert.ToDouble(e.NewValue)));
+                ProfileValueChanged(this, new ProfileValueChangedEventArgs(Fields.IndexOf(sender as FieldNullableFloat21), Convert.ToDouble(e.NewValue)));
             }
         }
 

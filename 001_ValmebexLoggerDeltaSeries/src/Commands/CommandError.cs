@@ -137,12 +137,12 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 
 		protected override string GetDescription()
 		{
-			return Resources.String_ErrorType_WrongPrefix;
+			return Resources.String_ErrorDesc_WrongPrefix;
 		}
 
 		protected override string GetCategoryName()
 		{
-			return Resources.String_ErrorDesc_WrongPrefix;
+			return Resources.String_ErrorType_WrongPrefix;
 		}
 	}
 

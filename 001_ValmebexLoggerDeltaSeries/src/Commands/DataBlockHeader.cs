@@ -7,7 +7,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 
     /// <summary>
     /// Data block header with the prefix "!". Indices 2-10 are time, interval, data type, units,
-    /// GPS time, latitude, N/S, longitude and E/W.
+    /// GPS time, latitude, N/S, longitude and E/W; index 11 is the GPS fix quality.
     /// </summary>
     public class DataBlockHeader : DeltaBlockHeader
     {
@@ -23,7 +23,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             this.Fields.Add(new FieldString());
             this.Fields.Add(new FieldFloat());
             this.Fields.Add(new FieldString());
-
+            this.Fields.Add(new FieldInt32());
         }
 
         public DateTime Time
@@ -108,33 +108,16 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         }
 
         /// <summary>
-        /// Turns a ddmm.mmmm latitude into signed decimal degrees. The first two characters are
-        /// degrees and the rest are minutes. For example, 5130.5 gives 51 + 30.5/60 = 51.5083. A
-        /// south value is negated.
+        /// Turns a ddmm.mmmm latitude into signed decimal degrees: the hundreds are degrees and the
+        /// rest minutes. For example, 5130.5 gives 51 + 30.5/60 = 51.5083, and 930.5 gives 9 +
+        /// 30.5/60 = 9.5083. A south value is negated.
         /// </summary>
         public float Lat
         {
             get
             {
                 // Zero means no position, and it is returned as zero without conversion.
-                if(Latitude == 0.0f)
-                {
-                    return 0.0f;
-                }
-
-                string first_portion;
-                string second_portion;
-                float actual_lat;
-
-                // Depends on float.ToString giving plain digits in the current culture.
-                first_portion = Latitude.ToString().ElementAt(0).ToString() + Latitude.ToString().ElementAt(1).ToString();
-                second_portion = "";
-
-                for(int i = 2; i < Latitude.ToString().Length; i++)
-                {
-                    second_portion += Latitude.ToString()[i].ToString();
-                }
-                actual_lat = (Int32.Parse(first_portion) + (float.Parse(second_portion) / 60));
+                float actual_lat = ToDegrees(Latitude);
 
                 if(NorthSouth=="S")
                 {
@@ -145,51 +128,15 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         }
 
         /// <summary>
-        /// Turns a dddmm.mmmm longitude into signed decimal degrees. The number of degree digits
-        /// depends on the length of the integer part: 5 digits take 3, 4 take 2, and anything else
-        /// takes 1. For example, 12345.6 gives 123 + 45.6/60 = 123.76, and 530.25 gives 5 +
-        /// 30.25/60 = 5.504. A west value is negated.
+        /// Turns a dddmm.mmmm longitude into signed decimal degrees, the hundreds being degrees. For
+        /// example, 12345.6 gives 123 + 45.6/60 = 123.76, and 530.25 gives 5 + 30.25/60 = 5.504. A
+        /// west value is negated.
         /// </summary>
         public float Lon
         {
             get
             {
-                if (Longitude == 0.0f)
-                {
-                    return 0.0f;
-                }
-                string[] pre_decimal = Longitude.ToString().Split('.');
-                string first_portion;
-                int j;
-                string second_portion;
-                float actual_lon;
-                first_portion = "";
-
-                if (pre_decimal[0].Length == 5)
-                {
-                    first_portion = first_portion + (Longitude.ToString().ElementAt(0).ToString() + Longitude.ToString().ElementAt(1).ToString() + Longitude.ToString().ElementAt(2).ToString());
-                    j = 3;
-                }
-                else if (pre_decimal[0].Length == 4)
-                {
-                    j = 2;
-                    first_portion = first_portion + (Longitude.ToString().ElementAt(0).ToString() + Longitude.ToString().ElementAt(1).ToString());
-                }
-                else
-                {
-                    first_portion = first_portion + Longitude.ToString().ElementAt(0).ToString();
-                    j = 1;
-                }
-
-
-                second_portion = "";
-                for (int i = j; i < Longitude.ToString().Length; i++)
-                {
-                    second_portion += Longitude.ToString()[i].ToString();
-                }
-
-
-                actual_lon = (Int32.Parse(first_portion) + (float.Parse(second_portion) / 60));
+                float actual_lon = ToDegrees(Longitude);
 
                 if(EastWest=="W")
                 {
@@ -197,6 +144,12 @@ namespace Valmebex.Logger.DeltaSeries.Commands
                 }
                 return actual_lon;
             }
+        }
+
+        private static float ToDegrees(float degreesAndMinutes)
+        {
+            int degrees = (int)(degreesAndMinutes / 100);
+            return degrees + (degreesAndMinutes - degrees * 100) / 60;
         }
 
         protected override bool OnParse(string strCommand, out CommandFormatErrorReport error)

@@ -92,14 +92,14 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 		private Regex m_SplitRegex;
 
 		/// <summary>
-		/// The character class "[$$]" matches a single '$', so a comma straight after '$' stays
-		/// inside its field and does not split it.
+		/// A comma after an odd run of '$' is an escaped comma and stays inside its field; after an
+		/// even run ("$$" is an escaped dollar) it splits the fields.
 		/// </summary>
 		public DeltaCommand(string strCommandPrefix, string strSendPrefix = DEFAULT_SEND_PREFIX, string strReceivePrefix = DEFAULT_RECEIVE_PREFIX)
 			: base()
 		{
 			// Split the fields by the delimiter that's not preceded by the escape string.
-			m_SplitRegex = new Regex(string.Format("(?<![{0}]){1}", "$$", FieldDelimeter));
+			m_SplitRegex = new Regex(string.Format(@"(?<=(?:^|[^$])(?:\$\$)*){0}", FieldDelimeter));
 			CommandPrefix = strCommandPrefix;
 			SendPrefix = strSendPrefix;
 			ReceivePrefix = strReceivePrefix;

@@ -38,7 +38,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         protected override bool OnParse(string strCommand, out CommandFormatErrorReport error) 
         {
             bool parsed = base.OnParse(strCommand, out error);
-            if (ErrorPrefix == null)
+            if (ErrorPrefix.Value == null)
             {
                 ErrorPrefix.Value = "";
             }

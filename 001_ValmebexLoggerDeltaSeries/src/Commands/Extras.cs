@@ -85,8 +85,8 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         private CommandFormatErrorReport ParseLines(string[] lines, string fullCommand)
         {
             // Extra lines are ignored. If there are fewer lines, the remaining fields keep their
-            // values. The error index is the first field that failed, and null means every line
-            // parsed.
+            // values. The error index is the first field that failed; a ValidCommandReport means
+            // every line parsed.
             for (int i = 0; i < Fields.Count && i < lines.Count(); i++)
             {
                 if (!Fields[i].Parse(lines[i]))
@@ -94,7 +94,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
                     return new InvalidParameterErrorReport(fullCommand, this, i);
                 }
             }
-            return null;
+            return new ValidCommandReport();
         }
 
         public override string ToString(CommandFormat format)

@@ -97,15 +97,5 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             this.Fields.Add(new FieldUInt16());
             this.Fields.Add(new FieldString());
         }
-
-        protected override bool OnParse(string strCommand, out CommandFormatErrorReport error)
-        {
-            throw new Exception("Needs custom parsing for File Read Command.");
-        }
-
-        public override string ToString(CommandFormat changesOnly)
-        {
-            throw new Exception("Needs custom ToString for File Read Command. Might not need changing but needs checking!");
-        }
     }
 }

@@ -96,7 +96,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             {
                 return (!Value.Equals(OriginalValue));
             }
-            return true;
+            return false;
         }
 
         protected override void OnValueChanged(object newValue, object oldValue, bool isParsing)

@@ -68,9 +68,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         /// </summary>
         public bool HasMilliVolt
         {
-            // Internal pressure also counts as millivolt. Because && binds tighter than ||, the
-            // None check applies only to the internal pressure test.
-            get { return (Convert.ToBoolean((Value & AnalogueChannelCapability.MilliVolt)) || Convert.ToBoolean((Value & AnalogueChannelCapability.InternalPressure)) && (Value != AnalogueChannelCapability.None)); }
+            // Internal pressure also counts as millivolt; None, which sets every bit, does not.
+            get { return (Convert.ToBoolean((Value & AnalogueChannelCapability.MilliVolt)) || Convert.ToBoolean((Value & AnalogueChannelCapability.InternalPressure))) && (Value != AnalogueChannelCapability.None); }
         }
 
         /// <summary>
@@ -78,7 +77,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         /// </summary>
         public bool IsInternal
         {
-            get { return Convert.ToBoolean((Value & AnalogueChannelCapability.InternalPressure)); }
+            get { return Convert.ToBoolean((Value & AnalogueChannelCapability.InternalPressure)) && (Value != AnalogueChannelCapability.None); }
         }
 
         /// <summary>
@@ -124,8 +123,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         }
 
         /// <summary>
-        /// Internal pressure is written as "P" so it round-trips with the parse above; other values
-        /// are written as their integer.
+        /// Internal pressure is written as "P" and None as "0", so both round-trip with the parse
+        /// above; other values are written as their integer.
         /// </summary>
         protected override string OnToString()
         {
@@ -134,6 +133,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
 
             if (Value == AnalogueChannelCapability.InternalPressure)
                 return "P";
+            if (Value == AnalogueChannelCapability.None)
+                return "0";
           
             strValue = ((int)Value).ToString();
 

@@ -153,10 +153,9 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             }
             set
             {
-                // The new field is appended at the end, not placed at index. If it is already in
-                // the collection, Add ignores it.
+                // The new field takes the old one's place.
                 this.RemoveAt(index);
-                this.Add(value);
+                this.Insert(index, value);
             }
         }
 

@@ -37,9 +37,11 @@ namespace Valmebex.Logger.DeltaSeries.Fields
 
         void DecompileValue()
         {
-            // Any bit at or above bit 4 reads as triggered, and each setter call repacks Value.
-            TriggerState = Convert.ToBoolean(Value >> 4);
-            EventChannel = Convert.ToInt32(Value & 0xF);
+            // Any bit at or above bit 4 reads as triggered. Each setter call repacks Value, so
+            // both parts are read before either is set.
+            int value = Value;
+            TriggerState = Convert.ToBoolean(value >> 4);
+            EventChannel = Convert.ToInt32(value & 0xF);
         }
         #endregion
 

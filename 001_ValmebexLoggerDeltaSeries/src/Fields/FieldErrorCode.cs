@@ -48,9 +48,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
 
             if (int.TryParse(strField, out intValue))
             {
-                // Accepts values from 0 up to and including the number of enum members, so one
-                // past the member count still passes the check.
-                if ((intValue < 0) || (intValue > Enum.GetValues(typeof(ErrorCode)).Length))
+                // Accepts only the values that name an error code.
+                if (!Enum.IsDefined(typeof(ErrorCode), intValue))
                     return blnParsed;
 
                 this.Value = (ErrorCode)intValue;

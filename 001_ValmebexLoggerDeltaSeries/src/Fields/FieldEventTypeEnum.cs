@@ -13,14 +13,10 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             set { base.Value = (byte)value; }
         }
 
-        /// <summary>
-        /// The setter ignores its incoming value and writes the current original value back into
-        /// Value.
-        /// </summary>
         public new EventDataBlockTypes OriginalValue
         {
             get { return (EventDataBlockTypes)(byte)base.OriginalValue; }
-            set { base.Value = (byte)OriginalValue; }
+            set { ((FieldBase)this).OriginalValue = (byte)value; }
         }
     }
 }

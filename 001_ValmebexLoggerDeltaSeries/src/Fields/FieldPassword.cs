@@ -62,7 +62,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             // Empty input reads back as null, so a null value survives a write and read.
             if (strField.Length > 0)
             {
-                Value = EscapeSequence.RemoveEscapedCharacters(strField);
+                Value = EscapeSequence.RemoveEscapedCharacters(strField).Trim('\0');
             }
             else
             {
