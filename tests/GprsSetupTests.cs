@@ -49,7 +49,8 @@ namespace Valmebex.Tests
                 core.Settings.ChangeFtpDetails = true;
                 core.Settings.ChangeFrequency = true;
                 core.Settings.Band = new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band850_1900);
-                Assert.True(core.CheckValues());
+                core.Settings.IsRoamingSim = true;
+                Assert.True(core.LoggersSupportRoaming && core.CheckValues());
 
                 string results = Send(core);
                 string success = Texts.GetString("srProgrammedSuccessfully");
@@ -63,6 +64,9 @@ namespace Valmebex.Tests
                     Assert.Equal("apn.test", gateway.Gateway.Value);
                     Assert.Equal(3, modem.Band.Value);
                     Assert.Equal("user1", modem.UserId.Value);
+                    var operators = new FileRead(@"CONFIG\MDMCFG.ATS");
+                    Assert.True(logger.SendCommand(operators, CommandFormat.Query));
+                    Assert.Equal("AT+CPOL=1,2,23410", operators.Lines.First());
                 }
             }
             finally
