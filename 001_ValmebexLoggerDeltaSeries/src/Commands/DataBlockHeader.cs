@@ -116,7 +116,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         {
             get
             {
-                // Zero means no position, and it is returned as zero without conversion.
+                // Zero means no position, and it converts to zero.
                 float actual_lat = ToDegrees(Latitude);
 
                 if(NorthSouth=="S")
