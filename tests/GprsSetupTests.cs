@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
@@ -155,16 +158,31 @@ namespace Valmebex.Tests
             }
         }
 
+        /// <summary> Runs the program in a domain of its own, where it is the entry assembly as when started. </summary>
+        static void RunMainForm(CrossAppDomainDelegate setup, Action<AppDomain> check)
+        {
+            AppDomain domain = AppDomain.CreateDomain("GPRS Setup Utility", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.SetData("program", typeof(MainForm).Assembly.Location);
+            domain.DoCallBack(setup);
+            var program = new Thread(() => domain.ExecuteAssembly((string)domain.GetData("program"))) { IsBackground = true };
+            program.SetApartmentState(ApartmentState.STA);
+            program.Start();
+            try
+            {
+                check(domain);
+            }
+            finally
+            {
+                domain.DoCallBack(CloseMainForm);
+                program.Join(10000);
+            }
+        }
+
         [Fact]
         public void MainFormOpensAndListsTheAttachedLoggers()
         {
             UsbLoggerTests.ListLoggers("310006, XiLog+ 2, 3.6, 07700900016, yes", "310007, XiLog+ 1F, 3.4, 07700900017, yes");
-            // The program runs in a domain of its own, where it is the entry assembly as when started.
-            AppDomain domain = AppDomain.CreateDomain("GPRS Setup Utility", null, AppDomain.CurrentDomain.SetupInformation);
-            var program = new Thread(() => domain.ExecuteAssembly(typeof(MainForm).Assembly.Location)) { IsBackground = true };
-            program.SetApartmentState(ApartmentState.STA);
-            program.Start();
-            try
+            RunMainForm(() => { }, domain =>
             {
                 string[] rows = null;
                 for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; Thread.Sleep(200))
@@ -175,12 +193,47 @@ namespace Valmebex.Tests
                         break;
                 }
                 Assert.Equal(new[] { "310006,07700900016", "310007,07700900017" }, rows.OrderBy(r => r));
-            }
-            finally
+            });
+        }
+
+        [Fact]
+        public void DeveloperModeDiagnosticsBoxLeavesTheCustomFtpPassiveBoxInSight()
+        {
+            UsbLoggerTests.ListLoggers();
+            RunMainForm(SwitchOnDeveloperAndFtpModes, domain =>
             {
-                domain.DoCallBack(CloseMainForm);
-                program.Join(10000);
-            }
+                Assert.True(SpinWait.SpinUntil(() => { domain.DoCallBack(ReadLayout); return domain.GetData("passive") != null; }, 20000));
+                Rectangle passive = (Rectangle)domain.GetData("passive"), diagnostics = (Rectangle)domain.GetData("diagnostics");
+                Assert.False(passive.IntersectsWith(diagnostics), passive + " lies under " + diagnostics);
+            });
+        }
+
+        /// <summary> As "-dev -ftp" would, on the copy of the program that ExecuteAssembly runs. </summary>
+        static void SwitchOnDeveloperAndFtpModes()
+        {
+            Type modes = Assembly.LoadFrom((string)AppDomain.CurrentDomain.GetData("program")).GetType(typeof(ModeSwitches).FullName);
+            modes.GetProperty(nameof(ModeSwitches.IsDeveloperMode)).SetValue(null, true);
+            modes.GetProperty(nameof(ModeSwitches.IsCustomFtpMode)).SetValue(null, true);
+        }
+
+        /// <summary> The screen bounds of the Passive box and of the diagnostics box, once the window is shown. </summary>
+        static void ReadLayout()
+        {
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault();
+            if (form != null && form.IsHandleCreated)
+                form.Invoke((Action)(() =>
+                {
+                    Control[] all = AllControls(form).ToArray();
+                    Control passive = all.OfType<CheckBox>().Single(c => c.Text == "Passive");
+                    Control diagnostics = all.OfType<TextBox>().Single(c => c.Multiline);
+                    AppDomain.CurrentDomain.SetData("diagnostics", diagnostics.RectangleToScreen(diagnostics.ClientRectangle));
+                    AppDomain.CurrentDomain.SetData("passive", passive.RectangleToScreen(passive.ClientRectangle));
+                }));
+        }
+
+        static IEnumerable<Control> AllControls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         }
 
         static void ReadLoggerList()

@@ -79,9 +79,9 @@ namespace Valmebex.GPRSInternationalisation
 			SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
 			split.Panel1.Controls.Add(m_LoggerGrid);
 			split.Panel2.Controls.Add(settings);
+			Controls.Add(split);
 			if (ModeSwitches.IsDeveloperMode)
 				Controls.Add(new Panel { Dock = DockStyle.Bottom, Height = 160, Controls = { m_Diagnostics } });
-			Controls.Add(split);
 			Controls.Add(buttons);
 			Controls.Add(statusStrip);
 			split.SplitterDistance = 130;
