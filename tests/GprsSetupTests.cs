@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -161,10 +160,11 @@ namespace Valmebex.Tests
         /// <summary> Runs the program in a domain of its own, where it is the entry assembly as when started. </summary>
         static void RunMainForm(CrossAppDomainDelegate setup, Action<AppDomain> check)
         {
+            string location = typeof(MainForm).Assembly.Location;
             AppDomain domain = AppDomain.CreateDomain("GPRS Setup Utility", null, AppDomain.CurrentDomain.SetupInformation);
-            domain.SetData("program", typeof(MainForm).Assembly.Location);
+            domain.SetData("program", location);
             domain.DoCallBack(setup);
-            var program = new Thread(() => domain.ExecuteAssembly((string)domain.GetData("program"))) { IsBackground = true };
+            var program = new Thread(() => domain.ExecuteAssembly(location)) { IsBackground = true };
             program.SetApartmentState(ApartmentState.STA);
             program.Start();
             try
@@ -223,17 +223,11 @@ namespace Valmebex.Tests
             if (form != null && form.IsHandleCreated)
                 form.Invoke((Action)(() =>
                 {
-                    Control[] all = AllControls(form).ToArray();
-                    Control passive = all.OfType<CheckBox>().Single(c => c.Text == "Passive");
-                    Control diagnostics = all.OfType<TextBox>().Single(c => c.Multiline);
+                    Control passive = form.Controls.Find("ftpPassive", true).Single();
+                    Control diagnostics = form.Controls.Find("diagnostics", true).Single();
                     AppDomain.CurrentDomain.SetData("diagnostics", diagnostics.RectangleToScreen(diagnostics.ClientRectangle));
                     AppDomain.CurrentDomain.SetData("passive", passive.RectangleToScreen(passive.ClientRectangle));
                 }));
-        }
-
-        static IEnumerable<Control> AllControls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         }
 
         static void ReadLoggerList()

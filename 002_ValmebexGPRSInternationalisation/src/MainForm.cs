@@ -28,9 +28,9 @@ namespace Valmebex.GPRSInternationalisation
 		private readonly TextBox m_FtpServer = new TextBox();
 		private readonly TextBox m_FtpUser = new TextBox();
 		private readonly TextBox m_FtpPassword = new TextBox { UseSystemPasswordChar = true };
-		private readonly CheckBox m_FtpPassive = new CheckBox { Text = "Passive", AutoSize = true };
+		private readonly CheckBox m_FtpPassive = new CheckBox { Name = "ftpPassive", Text = "Passive", AutoSize = true };
 		private readonly CheckBox m_CustomFtpServer = new CheckBox { Text = "Use a custom server", AutoSize = true };
-		private readonly TextBox m_Diagnostics = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+		private readonly TextBox m_Diagnostics = new TextBox { Name = "diagnostics", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
 		private readonly ToolStripStatusLabel m_Status = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
 		private readonly ToolStripProgressBar m_Progress = new ToolStripProgressBar { Visible = false, Step = 1 };
 
