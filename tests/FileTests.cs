@@ -138,12 +138,12 @@ namespace Valmebex.Tests
         public void TwentyOneBitNumbersKeepSignRangeAndMarkers()
         {
             Assert.Equal(31u << 14, DeltaFile.EncodeToFloat21(1f));
-            Assert.Equal("00C007", DeltaFile.EncodeToFloat21Hex(1f));
+            Assert.Equal("07C000", DeltaFile.EncodeToFloat21Hex(1f));
             Assert.Equal(-3f, DeltaFile.CompressedTo32bitFloat(DeltaFile.EncodeToFloat21(-3f)));
             Assert.Equal(float.MaxValue, DeltaFile.CompressedTo32bitFloat(DeltaFile.EncodeToFloat21(1e20f)));
             Assert.Equal(LoggingFunction.NO_VALUE, DeltaFile.CompressedTo32bitFloat((0x3Fu << 14) | 1 | 0x100000));
             Assert.Equal(new Valmebex.Logger.DeltaSeries.Fields.Float21(0.5f), Valmebex.Logger.DeltaSeries.Fields.Float21.FromASCII(DeltaFile.EncodeToFloat21ASCII(0.5f)));
-            Assert.Equal(0.5f, Valmebex.Logger.DeltaSeries.Fields.Float21.FromHex("008007").Value);
+            Assert.Equal(0.5f, Valmebex.Logger.DeltaSeries.Fields.Float21.FromHex("078000").Value);
         }
     }
 }

@@ -322,7 +322,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         }
 
         /// <summary>
-        /// Gives six hex characters of the 21-bit value, least significant byte first.
+        /// Gives six hex characters, most significant byte first, of the 21-bit value.
         /// </summary>
         public static String EncodeToFloat21Hex(float value)
         {
@@ -330,9 +330,9 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 
             // Convert to hex characters
             List<byte> arBytes = new List<byte>(BitConverter.GetBytes(tempValue));
-            // Drops the always-zero top byte, then reverses, so the hex text reads low byte first.
+            // Drops the always-zero top byte and puts it back on top, so the hex text reads high
+            // byte first.
             arBytes.RemoveAt(3);
-            arBytes.Reverse();
             arBytes.Insert(3, 0);
             tempValue = BitConverter.ToUInt32(arBytes.ToArray(), 0);
             

@@ -22,7 +22,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         }
 
         /// <summary>
-        /// Reads six hex characters per value, the first pair as the low byte; trailing characters
+        /// Reads six hex characters per value, the first pair as the high byte; trailing characters
         /// short of six are ignored.
         /// </summary>
         public static float[] DecodeValues(string characters)
@@ -34,9 +34,10 @@ namespace Valmebex.Logger.DeltaSeries.Additions
                 valueBytes.Add(byte.Parse(characters.Substring(charofs, 2), System.Globalization.NumberStyles.HexNumber));
                 valueBytes.Add(byte.Parse(characters.Substring(charofs + 2, 2), System.Globalization.NumberStyles.HexNumber));
                 valueBytes.Add(byte.Parse(characters.Substring(charofs + 4, 2), System.Globalization.NumberStyles.HexNumber));
+                // The first hex pair lands in the highest of the three bytes, as EncodeToFloat21Hex
+                // writes it.
+                valueBytes.Reverse();
                 valueBytes.Add(0);
-                // The first hex pair lands in the lowest byte, the opposite of the order
-                // EncodeToFloat21Hex writes.
                 UInt32 ivalue = BitConverter.ToUInt32(valueBytes.ToArray(), 0);
                 result.Add(DeltaFile.CompressedTo32bitFloat(ivalue));
             }

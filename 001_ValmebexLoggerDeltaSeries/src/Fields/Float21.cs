@@ -23,9 +23,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         {
             if (hex.Length != 6)
                 throw new FormatException("A 21-bit hex value has six characters: " + hex);
-            // The text is low byte first, as EncodeToFloat21Hex writes it.
-            UInt32 text = Convert.ToUInt32(hex, 16);
-            return new Float21(DeltaFile.CompressedTo32bitFloat(((text & 0xff) << 16) | (text & 0xff00) | (text >> 16)));
+            // The text is high byte first, as EncodeToFloat21Hex writes it.
+            return new Float21(DeltaFile.CompressedTo32bitFloat(Convert.ToUInt32(hex, 16)));
         }
 
         public static Float21 FromASCII(string text)
