@@ -49,6 +49,14 @@ namespace Valmebex.Tests
             var events = new EventConfiguration(A1);
             Assert.True(events.Parse("dECA1=2,1.5,1"));
             Assert.Equal(EventDataBlockTypes.Overflow, events.EventType.Value);
+
+            // A trial parse goes into a new command of the same number or channel.
+            CommandFormatErrorReport error;
+            Assert.True(autoCal.TryParse("dACAL4=0.5", out error));
+            Assert.False(autoCal.TryParse("dACAL3=0.5", out error));
+            Assert.Equal(0.25f, autoCal.AutoCalOffset.Value);
+            Assert.True(events.TryParse("dECA1=2,2.5,1", out error));
+            Assert.True(new DigitalChannelConfiguration(2).TryParse("dDCC2=1", out error));
         }
 
         [Fact]
@@ -62,6 +70,12 @@ namespace Valmebex.Tests
             alarm.DeadbandValue = 250f;
             Assert.Equal(100f, alarm.DeadbandValue);
             Assert.Equal(1f, alarm.Deadband.Value);
+
+            // A reply in fixed-width mode keeps its own deadband after one in profile mode.
+            var parsed = new AlarmFunction(A1);
+            Assert.True(parsed.Parse("dALMA1=1,,10,2,0,,,,,,1,0.5,0"));
+            Assert.True(parsed.Parse("dALMA1=1,,10,2,3,,,,,,0,0,0"));
+            Assert.Equal(3f, parsed.Deadband.Value);
         }
 
         [Fact]

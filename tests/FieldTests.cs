@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Xml.Serialization;
 using DalleRex.CommonData;
 using Valmebex.Logger.DeltaSeries;
 using Valmebex.Logger.DeltaSeries.Additions;
@@ -42,6 +44,11 @@ namespace Valmebex.Tests
             Assert.True(read.Parse(text.ToString()));
             Assert.Equal("a,b$c\r\nd", read.Value);
             Assert.Equal("$0", new FieldString("").ToString());
+
+            var serializer = new XmlSerializer(typeof(FieldString));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, new FieldString("R&D <site>"));
+            Assert.Equal("R&D <site>", ((FieldString)serializer.Deserialize(new StringReader(xml.ToString()))).Value);
         }
 
         [Fact]
@@ -73,6 +80,10 @@ namespace Valmebex.Tests
             Assert.True(version.IsChanged);
             version.RejectChanges();
             Assert.Null(version.Value);
+
+            int backup;
+            Assert.False(new FieldInt32().TryPopBackup(out backup));
+            Assert.Equal(0, backup);
         }
 
         [Fact]
@@ -108,6 +119,10 @@ namespace Valmebex.Tests
             var sms = new FieldSMSMessageType();
             Assert.True(sms.Parse("FC"));
             Assert.Equal(MessageTypeCode.Flow_Pres_Compressed_report, sms.Value);
+
+            var masks = new FieldMultiFlag(3);
+            Assert.True(masks.Parse("1011"));
+            Assert.Equal(new bool?[] { true, false, true }, masks.Value);
 
             var units = new FieldUnits(DataUnitsEnum.LITRES);
             Assert.True(units.Parse(((byte)DataUnitsEnum.CUBIC_METRES).ToString()));
@@ -145,6 +160,11 @@ namespace Valmebex.Tests
             Assert.Equal(ErrorCode.ERR_INTERNAL, error.Value);
             Assert.False(error.Parse("25"));
             Assert.False(error.Parse("0"));
+
+            var signal = new FieldSignal();
+            Assert.True(signal.Parse("R23") && signal.SignalValue == 23);
+            Assert.False(signal.Parse("R"));
+            Assert.False(signal.Parse(""));
 
             var eventType = new FieldEventTypeEnum();
             eventType.OriginalValue = EventDataBlockTypes.Overflow;

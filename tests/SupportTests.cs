@@ -72,6 +72,7 @@ namespace Valmebex.Tests
             Assert.Same(CalibrationUnit.LitresPerPulseForFlow, flow);
             Assert.Equal(LoggingFunctionEnum.FLOW, flow.DataType);
             Assert.Equal(2.5m, flow.Convert(2.5m));
+            Assert.Equal(RateLoggingEnum.UnitsPerMinute, CalibrationUnit.AvaliableUnits.Single(u => u.DataUnit == DataUnitsEnum.LITRES_PER_MINUTE).RateOfLogging);
         }
 
         [Fact]
@@ -128,6 +129,16 @@ namespace Valmebex.Tests
             Thread.Sleep(200);
             Assert.Equal(new object[] { "first" }, keys);
             Assert.Equal(40, progress);
+            Assert.False(worker.IsProcessing);
+
+            // A process that throws still ends, and hands its exception to the completion.
+            var failure = new InvalidOperationException("no reply");
+            object handedOn = null;
+            var ended = new ManualResetEvent(false);
+            Assert.True(worker.StartProcess("third", "Name", "", null, (sender, argument, output) => { throw failure; },
+                (sender, argument, output) => { handedOn = output.Output; ended.Set(); }));
+            Assert.True(ended.WaitOne(5000));
+            Assert.Same(failure, handedOn);
             Assert.False(worker.IsProcessing);
         }
     }

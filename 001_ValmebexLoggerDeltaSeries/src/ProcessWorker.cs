@@ -221,8 +221,13 @@ namespace Valmebex.Logger.DeltaSeries {
             if (ProcessStarted != null) {
                 ProcessStarted(this, argument);
             }
-            // Runs synchronously; everything below waits for it to return.
-            startDelegate(this, argument, output);
+            // Runs synchronously; everything below waits for it to return. An exception it throws
+            // ends the process and is handed on in output.Output.
+            try {
+                startDelegate(this, argument, output);
+            } catch (Exception ex) {
+                output.Output = ex;
+            }
             // State is reset and IsProcessing is cleared before the post process and the
             // completion events, so those handlers can start a new process.
             Progress = 0;
@@ -231,10 +236,12 @@ namespace Valmebex.Logger.DeltaSeries {
             IsProcessing = false;
 
             // If the caller wants to execute another process before the ProcessCompleted event has executed.
-            if (m_InnerPostProcess != null) {
-                m_InnerPostProcess();
-                // Cleared after running so it does not run again for the next process.
+            Action postProcess = m_InnerPostProcess;
+            if (postProcess != null) {
+                // Cleared before running, so it does not run again for the next process and a post
+                // process that the next process sets is kept.
                 m_InnerPostProcess = null;
+                postProcess();
             }
 
             if (ProcessCompleted != null) {

@@ -7,8 +7,8 @@ namespace Valmebex.Logger.DeltaSeries {
         /// </summary>
         private object m_ProcessKey = "";
         /// <summary>
-        /// Null until the start delegate sets it. Completion handlers read it from this same
-        /// instance.
+        /// Null until the start delegate sets it, or the exception that the start delegate threw.
+        /// Completion handlers read it from this same instance.
         /// </summary>
         private object m_Output;
 

@@ -77,7 +77,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 			new CalibrationUnit(DataUnitsEnum.CUBIC_METRES, DataUnitsEnum.CUBIC_METRES, LoggingFunctionEnum.DIGITAL_TOTALISER, RateLoggingEnum.Cumulative),
 			new CalibrationUnit(DataUnitsEnum.IMPERIAL_GALLONS, DataUnitsEnum.IMPERIAL_GALLONS, LoggingFunctionEnum.DIGITAL_TOTALISER, RateLoggingEnum.Cumulative),
 			new CalibrationUnit(DataUnitsEnum.US_GALLONS, DataUnitsEnum.US_GALLONS, LoggingFunctionEnum.DIGITAL_TOTALISER, RateLoggingEnum.Cumulative),
-			new CalibrationUnit(DataUnitsEnum.LITRES_PER_MINUTE, DataUnitsEnum.LITRES, LoggingFunctionEnum.DIGITAL_FLOW, RateLoggingEnum.UnitsPerSecond),
+			new CalibrationUnit(DataUnitsEnum.LITRES_PER_MINUTE, DataUnitsEnum.LITRES, LoggingFunctionEnum.DIGITAL_FLOW, RateLoggingEnum.UnitsPerMinute),
 			new CalibrationUnit(DataUnitsEnum.CUBIC_METRES_PER_HOUR, DataUnitsEnum.CUBIC_METRES, LoggingFunctionEnum.DIGITAL_FLOW, RateLoggingEnum.UnitsPerHour),
 			new CalibrationUnit(DataUnitsEnum.IMPERIAL_GALLONS_PER_HOUR, DataUnitsEnum.IMPERIAL_GALLONS, LoggingFunctionEnum.DIGITAL_FLOW, RateLoggingEnum.UnitsPerHour),
 			new CalibrationUnit(DataUnitsEnum.US_GALLONS_PER_HOUR, DataUnitsEnum.US_GALLONS, LoggingFunctionEnum.DIGITAL_FLOW, RateLoggingEnum.UnitsPerHour),

@@ -250,11 +250,14 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         }
 
         /// <summary>
-        /// Moves the current width into the field the new mode uses and zeroes the other, including
-        /// during parsing.
+        /// Moves the current width into the field the new mode uses and zeroes the other. A parsed
+        /// reply carries both widths itself, so nothing is moved while parsing.
         /// </summary>
         private void ProfileAlarmFlag_ValueChanged(object sender, ValueChangedEventsArgs<ProfileFlagType> e)
         {
+            if (e.IsParsing)
+                return;
+
             switch (e.NewValue)
             {
                 case ProfileFlagType.Profile:

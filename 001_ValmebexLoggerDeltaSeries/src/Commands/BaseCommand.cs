@@ -2,6 +2,7 @@ using System;
 using Valmebex.Logger.DeltaSeries;
 using Valmebex.Logger.DeltaSeries.Fields;
 using System.ComponentModel;
+using System.Reflection;
 using System.Xml.Serialization;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
@@ -89,8 +90,12 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 		public bool TryParse(string strCommand, out CommandFormatErrorReport error)
 		{
 			// Parses into a new instance of the same type, so this command's values stay
-			// unchanged. The type needs a public parameterless constructor.
-			DeltaCommand newInstance = (DeltaCommand)System.Activator.CreateInstance(GetType());
+			// unchanged. A numbered or channel command's instance is built with its own number or
+			// channel; other types need a public constructor that can be called with no arguments.
+			object[] arguments = this is NumberedCommand ? new object[] { ((NumberedCommand)this).Number }
+				: this is ChannelIndexCommand ? new object[] { ((ChannelIndexCommand)this).ChannelIndex } : new object[0];
+			DeltaCommand newInstance = (DeltaCommand)System.Activator.CreateInstance(GetType(),
+				BindingFlags.OptionalParamBinding | BindingFlags.Public | BindingFlags.Instance | BindingFlags.CreateInstance, null, arguments, null);
 			error = new ValidCommandReport();
 			return newInstance.Parse(strCommand, out error, acceptChanges: true);
 		}

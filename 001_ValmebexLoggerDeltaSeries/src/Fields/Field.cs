@@ -153,7 +153,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         }
 
         /// <summary>
-        /// Attempts to Pop the Backup. If successful, result will contain the value. If Pop fails, the result will contain null.
+        /// Attempts to Pop the Backup. If successful, result will contain the value. If Pop fails, the result will contain the default of T (null for a nullable T).
         /// </summary>
         /// <param name="result"></param>
         /// <returns></returns>
@@ -162,7 +162,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             object tempResult;
             bool bSuccess = base.TryPopBackup(out tempResult);
 
-            result = ((T)(tempResult));
+            result = bSuccess ? ((T)(tempResult)) : default(T);
 
             return bSuccess;
         }

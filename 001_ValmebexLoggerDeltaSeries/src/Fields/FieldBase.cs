@@ -460,8 +460,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         public void WriteXml(XmlWriter writer)
         {
             // Writes the full protocol text (changesOnly false), which is the same form ReadXml
-            // parses.
-            writer.WriteRaw(ToString(false));
+            // parses, as element text, so characters such as '&' and '<' are escaped.
+            writer.WriteString(ToString(false));
         }
 
         #endregion

@@ -90,11 +90,13 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             {
                 m_Fields.Remove(item);
 
-                if (FieldRemoved != null)
+                // FieldRemoved fires only once no occurrence is left, as FieldAdded fires only for
+                // the first, so a field inserted twice keeps its ValueChanged wiring.
+                if (!m_Fields.Contains(item) && FieldRemoved != null)
                     FieldRemoved(this, new FieldsChangedEventArgs(null, item));
+                return true;
             }
-            // Returns true whether or not the item was present.
-            return true;
+            return false;
         }
 
         #endregion

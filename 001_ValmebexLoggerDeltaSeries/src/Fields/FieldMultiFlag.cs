@@ -111,8 +111,9 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         protected override bool OnParse(string strField)
         {
             // Reads one character per flag from the start, so a shorter string updates only the
-            // leading flags. Flags parsed before a failure keep their new values.
-            for (int i = 0; i < strField.Length; i++)
+            // leading flags, and characters past the last flag are ignored. Flags parsed before a
+            // failure keep their new values.
+            for (int i = 0; i < strField.Length && i < flags.Count; i++)
             {
                 if (!flags[i].Parse(strField.Substring(i, 1)))
                     return false;

@@ -77,8 +77,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         {
             bool result = false;
             // Input must have at least three characters. Characters after the third are stored but
-            // not checked. "R23" is accepted and "X23" is rejected.
-            if (strField[0] == m_chRegistered || strField[0] == m_chNotRegistered || strField[0] == m_chTerminated)
+            // not checked. "R23" is accepted and "X23" or "R" is rejected.
+            if (strField.Length >= 3 && (strField[0] == m_chRegistered || strField[0] == m_chNotRegistered || strField[0] == m_chTerminated))
             {
                 int temp =
 
