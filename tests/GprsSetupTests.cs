@@ -53,6 +53,13 @@ namespace Valmebex.Tests
                 core.Settings.Band = new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band850_1900);
                 core.Settings.IsRoamingSim = true;
                 Assert.True(core.LoggersSupportRoaming && core.CheckValues());
+                foreach (DeltaLogger logger in core.EnabledAttachedLoggers)
+                {
+                    var siteFtp = new FTPConfigure("#", "d");
+                    siteFtp.FTPServerUrl.Value = "ftp.site.test";
+                    siteFtp.Username.Value = "siteuser";
+                    Assert.True(logger.SendCommand(siteFtp));
+                }
 
                 string results = Send(core);
                 string success = Texts.GetString("srProgrammedSuccessfully");
@@ -69,6 +76,11 @@ namespace Valmebex.Tests
                     var operators = new FileRead(@"CONFIG\MDMCFG.ATS");
                     Assert.True(logger.SendCommand(operators, CommandFormat.Query));
                     Assert.Equal("AT+CPOL=1,2,23410", operators.Lines.First());
+                    // The FTP test over, the modem's own FTP settings are written back.
+                    var ftp = new FTPConfigure("#", "d");
+                    Assert.True(logger.SendCommand(ftp, CommandFormat.Query));
+                    Assert.Equal("ftp.site.test", ftp.FTPServerUrl.Value);
+                    Assert.Equal("siteuser", ftp.Username.Value);
                 }
             }
             finally
@@ -117,15 +129,34 @@ namespace Valmebex.Tests
         public void CheckValuesRefusesChangedFtpDetailsWithNoUserPasswordOrGateway()
         {
             InternationalisationCore core = StartCore(c => { });
+            PropertyInfo customFtpMode = typeof(ModeSwitches).GetProperty(nameof(ModeSwitches.IsCustomFtpMode));
             try
             {
                 core.Settings.ChangeFtpDetails = true;
                 Assert.False(core.CheckValues());
                 core.Settings.Gateway = "apn.test";
+                Assert.False(core.CheckValues());
+                core.Settings.User = "user1";
+                core.Settings.Password = "pass1";
+                Assert.True(core.CheckValues());
+                core.Settings.Gateway = "";
+                Assert.False(core.CheckValues());
+                core.Settings.SetPhoneAsCredentials = true;
+                core.Settings.User = core.Settings.Password = "";
+                core.Settings.Gateway = "apn.test";
+                Assert.True(core.CheckValues());
+
+                // A custom FTP server needs its address.
+                customFtpMode.SetValue(null, true);
+                core.Settings.IsCustomFtpServer = true;
+                core.Settings.FTPDetails = new FTPSettings { Username = "ftpuser" };
+                Assert.False(core.CheckValues());
+                core.Settings.FTPDetails.ServerAddress = "ftp.local.test";
                 Assert.True(core.CheckValues());
             }
             finally
             {
+                customFtpMode.SetValue(null, false);
                 core.Stop();
             }
         }
@@ -150,6 +181,12 @@ namespace Valmebex.Tests
                 Assert.Equal("saved-user", core.Settings.User);
                 Assert.True(core.Settings.IsRoamingSim && core.Settings.SetPhoneAsCredentials);
                 Assert.Equal(new FrequencyBand(FrequencyBand.FrequencyBandEnum.Band900_1900), core.Settings.Band);
+
+                // Here, with no entry assembly, the program's own settings have no data folder:
+                // they are neither read nor written, and stay free for other threads.
+                Assert.False(Settings.Load());
+                Settings.Save();
+                Assert.True(System.Threading.Tasks.Task.Run(() => Settings.Current).Wait(5000));
             }
             finally
             {

@@ -55,9 +55,8 @@ namespace Valmebex.GPRSInternationalisation
 		/// <returns>Whether or not the information is valid</returns>
 		internal bool IsValidInput()
 		{
-			// Any single non-empty field passes, so a server address with no username or password
-			// counts as valid.
-			return (!string.IsNullOrEmpty(m_Username)) || (!string.IsNullOrEmpty(m_Password)) || (!string.IsNullOrEmpty(m_ServerAddress));
+			// A server address is needed; the username and password may be left empty.
+			return !string.IsNullOrEmpty(m_ServerAddress);
 		}
 	}
 }

@@ -134,9 +134,8 @@ namespace Valmebex.GPRSInternationalisation
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			// Hashes by reference, so two bands that are equal by value can hash differently and
-			// may not be found as keys in a hashed collection.
-			return base.GetHashCode();
+			// Hashes by selected frequency, as Equals compares, so equal bands hash alike.
+			return this.SelectedFrequency.GetHashCode();
 		}
 	}
 }

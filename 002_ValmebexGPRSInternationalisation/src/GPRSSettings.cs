@@ -134,11 +134,12 @@ namespace Valmebex.GPRSInternationalisation
 			try
 			{
 				// FileMode.Create truncates an existing file; if serialization throws, the stream
-				// is left open and the file may be partly written.
-				FileStream myFileStream = new FileStream(aFilename, FileMode.Create);
-				XmlSerializer mySerializer = new XmlSerializer(typeof(GPRSSettings));
-				mySerializer.Serialize(myFileStream, this);
-				myFileStream.Close();
+				// is still closed, and the file may be partly written.
+				using (FileStream myFileStream = new FileStream(aFilename, FileMode.Create))
+				{
+					XmlSerializer mySerializer = new XmlSerializer(typeof(GPRSSettings));
+					mySerializer.Serialize(myFileStream, this);
+				}
 			}
 			catch (System.Exception e)
 			{
@@ -190,12 +191,11 @@ namespace Valmebex.GPRSInternationalisation
 			// When the SIM supplies the credentials, user and password are not required.
 			if (!m_SetPhoneAsCredentials)
 			{
-				validInput = (!string.IsNullOrEmpty(m_User)) || (!string.IsNullOrEmpty(m_Password));
+				validInput = (!string.IsNullOrEmpty(m_User)) && (!string.IsNullOrEmpty(m_Password));
 			}
 
-			// A non-empty gateway alone satisfies the check, even when user and password are both
-			// empty.
-			return validInput || (!string.IsNullOrEmpty(m_Gateway)); ;
+			// The gateway is always needed, as are the credentials that the SIM does not supply.
+			return validInput && (!string.IsNullOrEmpty(m_Gateway)); ;
 		}
 	}
 }

@@ -355,11 +355,14 @@ namespace Valmebex.GPRSInternationalisation
 		/// <param name="e">string list event argument</param>
 		private void attachedLoggerConnection_ErrorOccured(object sender, StringListEventArgs e)
 		{
-			foreach (string error in e.ErrorMessageList)
+			// Several connection threads append to the same StringBuilder, which is not
+			// synchronized for concurrent writers, so each thread appends under a lock on it.
+			lock (m_Errors)
 			{
-				// Several connection threads append to the same StringBuilder, which is not
-				// synchronized for concurrent writers.
-				m_Errors.AppendLine(error);
+				foreach (string error in e.ErrorMessageList)
+				{
+					m_Errors.AppendLine(error);
+				}
 			}
 		}
 

@@ -187,9 +187,9 @@ namespace Valmebex.GPRSInternationalisation
             if (m_GprsSettings.ChangeFtpDetails)
             {
                 // With custom FTP mode and a custom server, the FTP settings written by
-                // TestConnection are kept.
+                // TestConnection are kept; otherwise the saved ones are written back.
                 if (!ModeSwitches.IsCustomFtpMode || !m_GprsSettings.IsCustomFtpServer)
-                    m_Logger.SendCommand(new FTPConfigure("#", "d"));
+                    m_Logger.SendCommand(m_InitialFTPConfigure);
             }
 
             m_Logger.SendCommand(m_InitialEcho);

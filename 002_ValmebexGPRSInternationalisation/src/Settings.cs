@@ -103,10 +103,10 @@ namespace Valmebex.GPRSInternationalisation
             // A read lock is enough because m_Current is only read here. It also stops Load from
             // replacing the instance in the middle of writing it.
             SyncObject.EnterReadLock();
-            DirectoryInfo sharedDataDir = GetSharedDataLocation();
 
             try
             {
+                DirectoryInfo sharedDataDir = GetSharedDataLocation();
                 if (!sharedDataDir.Exists)
                 {
                     sharedDataDir.Create();
@@ -140,10 +140,10 @@ namespace Valmebex.GPRSInternationalisation
             // A write lock is needed because m_Current may be replaced. Current and Save both
             // block until this finishes.
             SyncObject.EnterWriteLock();
-            var file = new FileInfo(Path.Combine(GetSharedDataLocation().FullName, "Settings.xml"));
 
             try
             {
+                var file = new FileInfo(Path.Combine(GetSharedDataLocation().FullName, "Settings.xml"));
                 if (file.Exists)
                 {
                     using (FileStream fs = file.Open(FileMode.Open, FileAccess.Read))
