@@ -186,7 +186,9 @@ namespace Valmebex.Tests
                 // they are neither read nor written, and stay free for other threads.
                 Assert.False(Settings.Load());
                 Settings.Save();
-                Assert.True(System.Threading.Tasks.Task.Run(() => Settings.Current).Wait(5000));
+                var reader = new Thread(() => Assert.NotNull(Settings.Current));
+                reader.Start();
+                Assert.True(reader.Join(5000));
             }
             finally
             {
