@@ -328,14 +328,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
         {
             UInt32 tempValue = EncodeToFloat21(value);
 
-            // Convert to hex characters
-            List<byte> arBytes = new List<byte>(BitConverter.GetBytes(tempValue));
-            // Drops the always-zero top byte and puts it back on top, so the hex text reads high
-            // byte first.
-            arBytes.RemoveAt(3);
-            arBytes.Insert(3, 0);
-            tempValue = BitConverter.ToUInt32(arBytes.ToArray(), 0);
-            
+            // The top byte is always zero, so six hex digits of the number read high byte first.
             // Negative sign is handled by EncodeFloat21
             return tempValue.ToString("X6");
         }

@@ -30,15 +30,9 @@ namespace Valmebex.Logger.DeltaSeries.Additions
             List<float> result = new List<float>();
             for (int charofs = 0; charofs + 5 < characters.Length; charofs += 6)
             {
-                List<byte> valueBytes = new List<byte>();
-                valueBytes.Add(byte.Parse(characters.Substring(charofs, 2), System.Globalization.NumberStyles.HexNumber));
-                valueBytes.Add(byte.Parse(characters.Substring(charofs + 2, 2), System.Globalization.NumberStyles.HexNumber));
-                valueBytes.Add(byte.Parse(characters.Substring(charofs + 4, 2), System.Globalization.NumberStyles.HexNumber));
-                // The first hex pair lands in the highest of the three bytes, as EncodeToFloat21Hex
-                // writes it.
-                valueBytes.Reverse();
-                valueBytes.Add(0);
-                UInt32 ivalue = BitConverter.ToUInt32(valueBytes.ToArray(), 0);
+                // Six hex digits read as one number, high byte first, as EncodeToFloat21Hex writes
+                // them.
+                UInt32 ivalue = UInt32.Parse(characters.Substring(charofs, 6), System.Globalization.NumberStyles.HexNumber);
                 result.Add(DeltaFile.CompressedTo32bitFloat(ivalue));
             }
             return result.ToArray();
