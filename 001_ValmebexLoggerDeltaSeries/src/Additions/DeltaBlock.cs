@@ -131,8 +131,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 							{
 								// A value takes three bytes; the loop's own increment supplies the
 								// third step.
-								float num2 = DecodeFloat(bytes, n);
-								dataBlock.Values.Add(num2);
+								dataBlock.Values.Add(DecodeFloat(bytes, n));
 								n += 2;
 							}
 							else
@@ -140,10 +139,10 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 								// An event stamp takes four bytes: bit 27 is the on/off state,
 								// bits 7 to 23 whole seconds and bits 0 to 6 hundredths. For
 								// example seconds 10 and low bits 25 give 10.25 s.
-								uint num = DecodeValue(bytes, n, 4);
-								uint eventState = (num & 0x8000000) >> 0x1b;
-								float fraction = (float) (num & 127) / 100f;
-								float fsecond = (float) ((num & 0xffff80) >> 7) + fraction;
+								uint stamp = DecodeValue(bytes, n, 4);
+								uint eventState = (stamp & 0x8000000) >> 0x1b;
+								float fraction = (float) (stamp & 127) / 100f;
+								float fsecond = (float) ((stamp & 0xffff80) >> 7) + fraction;
 								EventStamp eventstamp = new EventStamp(TimeSpan.FromSeconds((double) fsecond), (int)eventState);
 								eventBlock.EventStamps.Add(eventstamp);
 								n += 3;
@@ -394,14 +393,12 @@ namespace Valmebex.Logger.DeltaSeries.Additions
                                                     (float)Math.Pow(2, ((double)shiftedExp - 31));
             }
 
-            float f = floatValue;
-
             if (isNeg != 0 && floatValue != (float)DalleRex.CommonData.LoggingFunction.NO_VALUE)
             {
-                f = -f;
+                floatValue = -floatValue;
             }
 
-            return f;
+            return floatValue;
         }
 
         // Converts from float21 encoding to Unsigned int

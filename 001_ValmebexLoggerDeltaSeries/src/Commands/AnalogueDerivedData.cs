@@ -84,7 +84,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 
         protected override bool OnParse(string strCommand, out CommandFormatErrorReport error)
         {
-            return base.OnParse(strCommand, out error); ;
+            return base.OnParse(strCommand, out error);
         }
 
         public override string ToString()

@@ -62,10 +62,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 
         protected override bool HasChanged()
         {
-            bool hasChanged = false;
-
-            // Always reports exactly what the base reports, since the local flag is never set.
-            return base.HasChanged() | hasChanged;
+            return base.HasChanged();
         }
 
         protected override bool OnParse(string strCommand, out CommandFormatErrorReport error)

@@ -42,16 +42,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             {
                 ErrorPrefix.Value = "";
             }
-            
-            // The result is exactly what the base parse returned.
-            if (parsed) 
-            {
-                return true;
-            }
-            else 
-            {
-                return false;
-            }
+            return parsed;
         }
     }
 }

@@ -47,7 +47,6 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             // When the pattern matches, the ParseContent result replaces the base result.
             var result = base.OnParse(strCommand, out error);
 
-            var r = new Regex(BuildRegex());
             var m = Regex.Match(strCommand, BuildRegex());
             if (m.Success)
             {

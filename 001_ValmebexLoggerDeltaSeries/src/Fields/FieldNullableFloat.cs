@@ -58,13 +58,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
 
         protected override bool OnHasChanges()
         {
-            float? _Value = this.Value;
-            float? _OriginalValue = this.OriginalValue;
-
-            if (_Value != _OriginalValue)
-                return true;
-
-            return false;
+            return Value != OriginalValue;
         }
 
         protected override string OnToString()

@@ -92,16 +92,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         /// </summary>
         protected override bool OnHasChanges()
         {
-            Float21? _Value = this.Value;
-            Float21? _OriginalValue = this.OriginalValue;
-
-            if (_Value.HasValue != _OriginalValue.HasValue)
-                return true;
-
-            if (!_Value.HasValue)
-                return false;
-
-            return _Value.GetValueOrDefault() != _OriginalValue.GetValueOrDefault();
+            return Value != OriginalValue;
         }
 
 

@@ -80,11 +80,9 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             // not checked. "R23" is accepted and "X23" or "R" is rejected.
             if (strField.Length >= 3 && (strField[0] == m_chRegistered || strField[0] == m_chNotRegistered || strField[0] == m_chTerminated))
             {
-                int temp =
-
-                int.MinValue;
-                string dbfield = strField.Substring(1, 2);
-                if (dbfield == m_strStrengthUnknown || dbfield == m_strStrengthTerminated || int.TryParse(dbfield, out temp))
+                int temp = int.MinValue;
+                string strength = strField.Substring(1, 2);
+                if (strength == m_strStrengthUnknown || strength == m_strStrengthTerminated || int.TryParse(strength, out temp))
                 {
                     Value = strField;
                     result = true;
