@@ -154,7 +154,7 @@ namespace Valmebex.Logger.DeltaSeries {
 
             // The ChannelType value is OR-ed in unshifted, so its values must lie in bits 6–7 for
             // FromByte to read them back.
-            id |= (byte)((int)ChannelType);
+            id |= (byte)ChannelType;
             id |= (byte)(Convert.ToByte(IsDerived) << 3);
 
             // FromByte reads back only bit 5, so only SubChannel values 0 and 1 survive a round

@@ -68,7 +68,7 @@ namespace Valmebex.Logger.DeltaSeries {
             doc.AppendChild(doc.CreateElement("root"));
 
             foreach (LoggerType typ in types)
-                doc.DocumentElement.AppendChild((XmlNode)LoggerTypeToElement(doc, typ));
+                doc.DocumentElement.AppendChild(LoggerTypeToElement(doc, typ));
 
             doc.Save(m_FilePath);
         }

@@ -261,7 +261,7 @@ namespace Valmebex.Logger.DeltaSeries {
             if (MaxProgress == 0) {
                 ProgressPercentage = 0;
             } else {
-                ProgressPercentage = ((double)Progress / (double)MaxProgress) * 100.0;
+                ProgressPercentage = ((double)Progress / MaxProgress) * 100.0;
             }
             NotifyPropertyChanged("ProgressPercentage");
         }

@@ -143,7 +143,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 								uint eventState = (stamp & 0x8000000) >> 0x1b;
 								float fraction = (float) (stamp & 127) / 100f;
 								float fsecond = (float) ((stamp & 0xffff80) >> 7) + fraction;
-								EventStamp eventstamp = new EventStamp(TimeSpan.FromSeconds((double) fsecond), (int)eventState);
+								EventStamp eventstamp = new EventStamp(TimeSpan.FromSeconds(fsecond), (int)eventState);
 								eventBlock.EventStamps.Add(eventstamp);
 								n += 3;
 							}
@@ -214,7 +214,7 @@ namespace Valmebex.Logger.DeltaSeries.Additions
             String strRetVal = String.Empty;
             
             while (index < bytes.Count
-                && !terminationChars.Contains<char>((char)bytes[index]))
+                && !terminationChars.Contains((char)bytes[index]))
             {
                 strRetVal += Convert.ToChar(bytes[index]).ToString();
                 index++;

@@ -24,7 +24,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             get
             {
                 // Parsed again from the field text on every read.
-                return  ChannelIndex.FromString((this.Fields[0]).ToString());
+                return ChannelIndex.FromString(this.Fields[0].ToString());
             }
         }
 

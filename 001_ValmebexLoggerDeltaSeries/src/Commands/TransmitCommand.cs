@@ -43,7 +43,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 					// null or empty number it is just "sms".
 					if (!string.IsNullOrEmpty(PhoneNumber))
 					{
-						(Fields[0] as FieldString).Value += ":" + PhoneNumber.ToString();
+						(Fields[0] as FieldString).Value += ":" + PhoneNumber;
 					}
 					break;
 				case CommunicationMethod.FTP:

@@ -32,7 +32,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         {
             // Channel values above 15 are masked to their low four bits, so 17 is stored as 1. For
             // example, trigger on with channel 3 gives 0x13.
-            Value = Convert.ToInt32(Convert.ToByte((byte)(TriggerState ? 1 : 0)) << 4 | ((EventChannel & 0xf)));
+            Value = (TriggerState ? 1 : 0) << 4 | (EventChannel & 0xf);
         }
 
         void DecompileValue()

@@ -3,19 +3,19 @@ using DalleRex.CommonData;
 namespace Valmebex.Logger.DeltaSeries.Fields
 {
     /// <summary>
-    /// Exposes the byte as a logging function; both casts go through byte.
+    /// Exposes the byte as a logging function.
     /// </summary>
     public class FieldDataType : FieldUInt8
     {
         public virtual LoggingFunctionEnum Value
         {
-            get { return (LoggingFunctionEnum)(byte)base.Value; }
+            get { return (LoggingFunctionEnum)base.Value; }
             set { base.Value = (byte)value; }
         }
 
         public virtual LoggingFunctionEnum OriginalValue
         {
-            get { return (LoggingFunctionEnum)(byte)base.OriginalValue; }
+            get { return (LoggingFunctionEnum)base.OriginalValue; }
         }
 
     }

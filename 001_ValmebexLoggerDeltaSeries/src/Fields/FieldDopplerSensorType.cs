@@ -9,7 +9,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     {
         public SerialSensorTypes Value
         {
-            get { return (SerialSensorTypes)(byte)base.Value; }
+            get { return (SerialSensorTypes)base.Value; }
             set { base.Value = (byte)value; }
         }
     }

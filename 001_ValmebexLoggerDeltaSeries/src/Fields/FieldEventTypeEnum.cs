@@ -9,13 +9,13 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     {
         public EventDataBlockTypes Value
         {
-            get { return (EventDataBlockTypes)(byte)base.Value; }
+            get { return (EventDataBlockTypes)base.Value; }
             set { base.Value = (byte)value; }
         }
 
         public new EventDataBlockTypes OriginalValue
         {
-            get { return (EventDataBlockTypes)(byte)base.OriginalValue; }
+            get { return (EventDataBlockTypes)base.OriginalValue; }
             set { ((FieldBase)this).OriginalValue = (byte)value; }
         }
     }

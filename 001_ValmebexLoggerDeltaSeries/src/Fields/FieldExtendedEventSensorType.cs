@@ -7,7 +7,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     {
         public ExtendedEventSensorType Value
         {
-            get { return (ExtendedEventSensorType)(byte)base.Value; }
+            get { return (ExtendedEventSensorType)base.Value; }
             set { base.Value = (byte)value; }
         }
     }

@@ -7,7 +7,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     /// </summary>
     public class FieldLoggingFunctionEnum : FieldUInt8
     {
-        public LoggingFunctionEnum Value { get { return (LoggingFunctionEnum)(byte)base.Value; } set { base.Value = (byte)value; } }
+        public LoggingFunctionEnum Value { get { return (LoggingFunctionEnum)base.Value; } set { base.Value = (byte)value; } }
 
         public FieldLoggingFunctionEnum()
             : base()

@@ -86,7 +86,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             }
             else if (float.TryParse(strField, NumberStyles.Float, LoggerCulture.Instance.NumberFormat, out value))
             {
-                this.Value = (float?)value;
+                this.Value = value;
                 blnResult = true;
             }
             else

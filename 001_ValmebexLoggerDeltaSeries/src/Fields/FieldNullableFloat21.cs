@@ -56,10 +56,10 @@ namespace Valmebex.Logger.DeltaSeries.Fields
                 switch (m_InputCharacterType)
                 {
                     case Float21DataType.HexCharacters:
-                        this.Value = (Float21?)Float21.FromHex(strField);
+                        this.Value = Float21.FromHex(strField);
                         break;
                     case Float21DataType.ASCIICharacter:
-                        this.Value = (Float21?)Float21.FromASCII(strField);
+                        this.Value = Float21.FromASCII(strField);
                         break;
                 }
             }

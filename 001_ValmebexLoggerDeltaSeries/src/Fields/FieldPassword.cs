@@ -52,7 +52,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             }
             else
             {
-                result = Valmebex.Logger.DeltaSeries.Additions.EscapeSequence.AddEscapedCharacters(this.Value);
+                result = EscapeSequence.AddEscapedCharacters(this.Value);
             }
             return (result);
         }

@@ -25,7 +25,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         /// </summary>
         protected override string OnToString()
         {
-            return ((int)(Value)).ToString();
+            return ((int)Value).ToString();
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     /// Signal status text. The first character is R, N or '-', followed by a two-character strength
     /// that is digits, "??" or "--".
     /// </summary>
-    public class FieldSignal : DeltaSeries.Fields.Field<string>, ISignalResult
+    public class FieldSignal : Field<string>, ISignalResult
     {
         private const char m_chRegistered = 'R';
         private const char m_chNotRegistered = 'N';

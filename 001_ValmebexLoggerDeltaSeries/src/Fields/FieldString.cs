@@ -6,7 +6,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
     /// <summary>
     /// Free text written in escaped form.
     /// </summary>
-    public class FieldString : DeltaSeries.Fields.Field<String>
+    public class FieldString : Field<String>
     {
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             }
             else
             {
-                result = Valmebex.Logger.DeltaSeries.Additions.EscapeSequence.AddEscapedCharacters(Value);
+                result = EscapeSequence.AddEscapedCharacters(Value);
             }
             return (result);
         }

@@ -27,13 +27,13 @@ namespace Valmebex.Logger.DeltaSeries.Fields
 
         public new DataUnitsEnum Value
         {
-            get { return (DataUnitsEnum)(byte)base.Value; }
+            get { return (DataUnitsEnum)base.Value; }
             set { base.Value = (byte)value; }
         }
 
         public new DataUnitsEnum OriginalValue
         {
-            get { return (DataUnitsEnum)(byte)base.OriginalValue; }
+            get { return (DataUnitsEnum)base.OriginalValue; }
         }
         #endregion
     }
