@@ -27,7 +27,7 @@ namespace Valmebex.Logger.DeltaSeries {
         /// The pattern is letters, then digits, then at most one optional letter, over the whole
         /// string. Example: "DA2b" gives type "DA", index "2", subchannel "b".
         /// </summary>
-        private static Regex regex = new Regex(string.Format("^(?<{0}>[A-Za-z]+)(?<{1}>\\d+)(?<{2}>[A-Za-z])?$", "channelType", "index", "subchannel"));
+        private static Regex regex = new Regex(string.Format("^(?<{0}>[A-Za-z]+)(?<{1}>\\d+)(?<{2}>[A-Za-z])?$", channelType, index, subchannel));
         private const string channelType    = "channelType";
         private const string index          = "index";
         private const string subchannel     = "subchannel";

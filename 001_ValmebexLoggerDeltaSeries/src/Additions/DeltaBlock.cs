@@ -13,9 +13,9 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 	public abstract class DeltaBlock
 	{
 		/// <summary>
-		/// Equals float.MaxValue, the same value the 21-bit decoder yields for the clamped maximum.
+		/// The same value the 21-bit decoder yields for the clamped maximum.
 		/// </summary>
-		public const float NoDataValue = 3.4028235E+38f;
+		public const float NoDataValue = float.MaxValue;
 		protected DeltaBlockHeader m_blockHeader;
 
         public DeltaBlock(DeltaBlockHeader a_blockHeader)

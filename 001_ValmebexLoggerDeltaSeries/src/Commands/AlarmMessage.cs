@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Valmebex.Logger.DeltaSeries.Additions;
 using Valmebex.Logger.DeltaSeries.Fields;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
@@ -76,7 +77,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
                         message.Append(", ");
                     }
                     message.Append(m_currentMessage.Fields[count - 1]);
-                    return message.ToString().Replace("$0", string.Empty);
+                    return message.ToString().Replace(EscapeSequence.StringTerminator, string.Empty);
                 }
                 else
                 {

@@ -169,13 +169,13 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         public override string ToString()
         {
             // Removes every comma in the output, including any a field value itself writes.
-            return base.ToString().Replace(','.ToString(), "");
+            return base.ToString().Replace(FieldDelimeter.ToString(), "");
         }
 
 
         public override string ToString(CommandFormat format)
         {
-            return base.ToString(format).Replace(','.ToString(), "");
+            return base.ToString(format).Replace(FieldDelimeter.ToString(), "");
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using Valmebex.Logger.DeltaSeries.Additions;
 using Valmebex.Logger.DeltaSeries.Fields;
 
 namespace Valmebex.Logger.DeltaSeries.Commands
@@ -57,11 +58,10 @@ namespace Valmebex.Logger.DeltaSeries.Commands
                     // Lines are cleared only after a successful header parse, so a failed parse
                     // leaves the previous lines in place.
                     this.Lines.Clear();
-                    string Dollars = "$0";
                     for (int i = 1; i < split.Length; i++)
                     {
                         // Every "$0" is removed from each line. For example, "A$0B" becomes "AB".
-                        this.Lines.Add(split[i].Replace(Dollars, ""));
+                        this.Lines.Add(split[i].Replace(EscapeSequence.StringTerminator, ""));
 
                     }
                 }

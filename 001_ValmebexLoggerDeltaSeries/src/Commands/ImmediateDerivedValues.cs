@@ -73,7 +73,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             if (base.OnParse(strTemp, out error))
             {   
                 // The split needs at least 22 entries, or indexing in the sort methods throws.
-                string[] split = RemovePrefix(strCommand).Split(',');
+                string[] split = RemovePrefix(strCommand).Split(FieldDelimeter);
                 // Both lists are rebuilt before either change notice is raised, so listeners never
                 // see one list updated and the other stale.
                 SortDigitalValues(split, 2);

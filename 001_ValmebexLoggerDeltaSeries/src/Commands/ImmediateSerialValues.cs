@@ -60,7 +60,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             var x = strCommand.Replace("NAN", "");
             if (base.OnParse(x, out error))
             {
-                string[] parameter = RemovePrefix(strCommand).Split(',');
+                string[] parameter = RemovePrefix(strCommand).Split(FieldDelimeter);
 
                 SortSerialValues(parameter);
                 // Listeners are told about SerialValues, which returns a new array copy on every

@@ -93,7 +93,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         #region Overrides
 
         /// <summary>
-        /// "P" in either case maps to internal pressure through the number 80. "0" maps to None
+        /// "P" in either case maps to internal pressure through its number. "0" maps to None
         /// without calling Enum.Parse. Anything Enum.Parse rejects returns false and leaves Value
         /// unchanged.
         /// </summary>
@@ -105,7 +105,7 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             {
                 //Special case for internal pressure
                 if (strField.ToUpper() == "P")
-                    strField = 80.ToString();
+                    strField = ((int)AnalogueChannelCapability.InternalPressure).ToString();
 
                 AnalogueChannelCapability tmpVal = AnalogueChannelCapability.None;
 
