@@ -13,8 +13,8 @@ namespace Valmebex.Logger.DeltaSeries.Additions
 		private List<float> m_values = new List<float>();
 		private DataBlockFooter m_blockFooter = new DataBlockFooter();
 
-		public DeltaDataBlock(DataBlockHeader a_datablock)
-			: base(a_datablock)
+		public DeltaDataBlock(DataBlockHeader a_blockHeader)
+			: base(a_blockHeader)
 		{
 			this.HasFooter = false;
 			// HasFooter turns true only when the footer raises Parsed.

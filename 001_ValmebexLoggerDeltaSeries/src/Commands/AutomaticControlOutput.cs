@@ -215,7 +215,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         /// <summary>
         /// Applies only from the waste-water firmware version onward.
         /// </summary>
-        VersionInformation vi = new VersionInformation 
+        VersionInformation m_VersionInfo = new VersionInformation 
         { 
             HasMin = true, 
             MinVersion = DeltaLoggerConstants.WASTE_WATER_VERSION 
@@ -225,7 +225,7 @@ namespace Valmebex.Logger.DeltaSeries.Commands
         {
             get
             {
-                return vi;
+                return m_VersionInfo;
             }
         }
     }

@@ -36,12 +36,12 @@ namespace Valmebex.Logger.DeltaSeries.Fields
         {
             try
             {
-                object _field = Enum.Parse(typeof(ProfileFlagType), strField);
-                if (_field != null)
+                object parsed = Enum.Parse(typeof(ProfileFlagType), strField);
+                if (parsed != null)
                 {
-                    if (_field is ProfileFlagType)
+                    if (parsed is ProfileFlagType)
                     {
-                        this.Value = (ProfileFlagType)_field;
+                        this.Value = (ProfileFlagType)parsed;
                         return true;
                     }
                 }

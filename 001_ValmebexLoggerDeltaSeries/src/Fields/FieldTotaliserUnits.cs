@@ -36,10 +36,10 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             int index = 0;
             if (int.TryParse(strField, out index))
             {
-                TotaliserUnits.TotaliserUnit _unit = TotaliserUnits.GetUnitFromIndex(index);
-                if (_unit != null)
+                TotaliserUnits.TotaliserUnit unit = TotaliserUnits.GetUnitFromIndex(index);
+                if (unit != null)
                 {
-                    Value = _unit;
+                    Value = unit;
                     return true;
                 }
             } return false;
