@@ -2,7 +2,6 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 {
     using Valmebex.Logger.DeltaSeries.Fields;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Logger clock. Field 0 holds the date and field 1 the time, each formatted separately.

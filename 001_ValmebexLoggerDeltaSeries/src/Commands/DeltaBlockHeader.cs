@@ -2,7 +2,6 @@ namespace Valmebex.Logger.DeltaSeries.Commands
 {
     using Valmebex.Logger.DeltaSeries.Fields;
     using System;
-    using System.Runtime.CompilerServices;
     
     /// <summary>
     /// Shared start of data and event block headers: field 0 is the channel and field 1 the date.

@@ -1,7 +1,6 @@
 namespace Valmebex.Logger.DeltaSeries.Commands
 {
     using Valmebex.Logger.DeltaSeries.Fields;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Runs a logger script. The target script comes before the output path, and both fields are

@@ -10,8 +10,8 @@ namespace Valmebex.Logger.DeltaSeries.Commands
     {
         public Echo(string strSendPrefix, string strReceivePrefix)
             : base("ECHO", strSendPrefix, strReceivePrefix)
-        {			this.Fields.Add(new FieldFlag());
-
+        {
+            this.Fields.Add(new FieldFlag());
         }
 
         public FieldFlag IsEchoOn

@@ -66,7 +66,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
             catch
             {
                 return false;
-            } return true;
+            }
+            return true;
         }
 
         /// <summary>

@@ -42,7 +42,8 @@ namespace Valmebex.Logger.DeltaSeries.Fields
                     Value = unit;
                     return true;
                 }
-            } return false;
+            }
+            return false;
         }
         #endregion
     }
