@@ -195,7 +195,7 @@ namespace Valmebex.GPRSInternationalisation
 			}
 
 			// The gateway is always needed, as are the credentials that the SIM does not supply.
-			return validInput && (!string.IsNullOrEmpty(m_Gateway)); ;
+			return validInput && (!string.IsNullOrEmpty(m_Gateway));
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Valmebex.GPRSInternationalisation
         private NetworkRegistrationReport m_CREG;
         private MEErrorResultCode m_FtpErrorCommand;
 
-        private Thread objThread;
+        private Thread m_SendingThread;
 
         public event StringListEventHandler ErrorReport;
 
@@ -220,12 +220,12 @@ namespace Valmebex.GPRSInternationalisation
 
         public void SendCommands()
         {
-            objThread = new Thread(ProcessSending);
+            m_SendingThread = new Thread(ProcessSending);
             // Background, so it does not keep the process alive. ProcessSending fails if
             // CreateCommandList was not called first.
-            objThread.IsBackground = true;
-            objThread.Name = "Updating XiLog " + m_Logger.Config.SerialNumber.ToString();
-            objThread.Start();
+            m_SendingThread.IsBackground = true;
+            m_SendingThread.Name = "Updating XiLog " + m_Logger.Config.SerialNumber;
+            m_SendingThread.Start();
         }
 
         /// <summary>

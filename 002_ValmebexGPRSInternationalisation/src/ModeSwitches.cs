@@ -16,13 +16,13 @@ namespace Valmebex.GPRSInternationalisation
             // Runs once, on first use of any member. Each argument is upper-cased, so "-dev" and
             // "-Dev" also match. The two switches are independent, and repeating one has no
             // further effect.
-            foreach (string k in Environment.GetCommandLineArgs())
+            foreach (string argument in Environment.GetCommandLineArgs())
             {
-                if (k.ToUpper() == "-DEV")
+                if (argument.ToUpper() == "-DEV")
                 {
                     IsDeveloperMode = true;
                 }
-                if (k.ToUpper() == "-FTP")
+                if (argument.ToUpper() == "-FTP")
                 {
                     IsCustomFtpMode = true;
                 }
