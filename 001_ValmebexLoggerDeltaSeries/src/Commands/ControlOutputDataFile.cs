@@ -60,11 +60,6 @@ namespace Valmebex.Logger.DeltaSeries.Commands
             m_FilePathRegex = new Regex("\\\\\\d\\\\(?<year>\\d{4})\\\\(?<month>\\d{2})\\\\(?<index>\\d)-(?<day>\\d{2})\\d{2}.txt", RegexOptions.IgnoreCase);
         }
 
-        protected override bool HasChanged()
-        {
-            return base.HasChanged();
-        }
-
         protected override bool OnParse(string strCommand, out CommandFormatErrorReport error)
         {
             if (base.OnParse(strCommand, out error))
